@@ -1,0 +1,9 @@
+namespace Garrinia.QueryBuilder.Statements
+{
+    /// <summary>
+    /// Holds select-list items; it currently has no members and renders nothing.
+    /// </summary>
+    public class SelectQueryList
+    {
+    }
+}
