@@ -1,9 +1,11 @@
+using System.Collections.Generic;
+
 namespace Garrinia.QueryBuilder.Statements
 {
     /// <summary>
-    /// Holds select-list items; it currently has no members and renders nothing.
+    /// Holds the select-list items in order; SelectQueryStatement renders them separated by ", ".
     /// </summary>
-    public class SelectQueryList
+    public class SelectQueryList : List<SelectQueryListItem>
     {
     }
 }

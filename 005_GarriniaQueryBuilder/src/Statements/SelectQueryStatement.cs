@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Garrinia.QueryBuilder.Specifications;
 
 namespace Garrinia.QueryBuilder.Statements
 {
     /// <summary>
-    /// Builds SELECT text from the quantifier and table references; the select list is not
-    /// rendered.
+    /// Builds SELECT text from the quantifier, the select list and the table references.
     /// </summary>
     public class SelectQueryStatement : QueryStatement
     {
@@ -59,6 +59,10 @@ namespace Garrinia.QueryBuilder.Statements
                     break;
             }
 
+            sb.Append(string.Join(QueryConstants.COMMA + QueryConstants.SPACE,
+                _selectList.Select(item => item.GenerateInternal())));
+            if (_selectList.Count > 0) sb.Append(QueryConstants.SPACE);
+
             // FROM is written once before the first reference, and later ones are separated by ",
             // ".
             bool isFirst = true;
@@ -72,7 +76,7 @@ namespace Garrinia.QueryBuilder.Statements
                 sb.Append(tableReference.GenerateInternal());
             }
 
-            // With no table references the result is just "SELECT " plus any quantifier.
+            // With no table references the result is just "SELECT " plus any quantifier and list.
             return sb.ToString();
         }
     }

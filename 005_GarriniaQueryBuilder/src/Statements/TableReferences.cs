@@ -7,9 +7,17 @@ namespace Garrinia.QueryBuilder.Statements
 {
     public class TableNameReference : TableReference
     {
+        private string _tableName;
+
+        public string TableName
+        {
+            get { return _tableName; }
+            set { _tableName = value; }
+        }
+
         protected override string Generate()
         {
-            throw new Exception("The method or operation is not implemented.");
+            return _tableName;
         }
     }
 
