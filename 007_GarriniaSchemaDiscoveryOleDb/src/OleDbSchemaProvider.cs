@@ -8,12 +8,13 @@ using Garrinia.SchemaDiscovery.OleDb.DbObjects;
 using System.Data.OleDb;
 using System.Data;
 using Garrinia.SchemaDiscovery.DbObjects;
+using Garrinia.SchemaDiscovery.CommonHelpers;
 
 namespace Garrinia.SchemaDiscovery.OleDb
 {
     /// <summary>
     /// Schema provider for OLE DB sources; it accepts only OleDbConnection instances and reports
-    /// the unsupported object kinds by throwing.
+    /// the unsupported object kinds (procedures, relations) by throwing.
     /// </summary>
     public class OleDbSchemaProvider : DbSchemaProvider
     {
@@ -50,15 +51,113 @@ namespace Garrinia.SchemaDiscovery.OleDb
             // nulls leave the first three open, and the type entry keeps only base tables.
             string[] restrictions = new string[] { null, null, null, "BASE TABLE" };
             DataTable schema = conn.GetSchema("Tables", restrictions);
+            DataTable foreignKeys = conn.GetSchema("ForeignKeys", null);
 
-            return null;
+            foreach (DataRow row in schema.Rows)
+            {
+                OleDbTable table = new OleDbTable();
+                ReadName(table, row);
+                foreach (DataRow columnRow in GetResultSchema(conn, table).Rows)
+                {
+                    OleDbColumn column = new OleDbColumn(table);
+                    ReadColumn(column, columnRow);
+                    foreach (DataRow fk in foreignKeys.Rows)
+                    {
+                        if (table.Name.Equals(fk["FK_TABLE_NAME"]) && column.Name.Equals(fk["FK_COLUMN_NAME"]))
+                            column.IsForeignKey = true;
+                    }
+                    table.Columns.Add(column);
+                }
+                retValue.Add(table);
+            }
+            return retValue;
         }
-
-
 
         protected override List<View> GetViewsFromDb(DbConnection connection)
         {
-            throw new Exception("The method or operation is not implemented.");
+            OleDbConnection conn = connection as OleDbConnection;
+            if (conn == null)
+                throw new ArgumentException("Connection object is null or not a valid OleDbConnection object",
+                                            "connection");
+
+            List<View> retValue = new List<View>();
+            foreach (DataRow row in conn.GetSchema("Views", null).Rows)
+            {
+                OleDbView view = new OleDbView();
+                ReadName(view, row);
+                foreach (DataRow columnRow in GetResultSchema(conn, view).Rows)
+                {
+                    OleDbColumn column = new OleDbColumn(view);
+                    ReadColumn(column, columnRow);
+                    view.Columns.Add(column);
+                }
+                retValue.Add(view);
+            }
+            return retValue;
+        }
+
+        private static void ReadName(Table table, DataRow row)
+        {
+            table.Name = (string)row["TABLE_NAME"];
+            table.Schema = row["TABLE_SCHEMA"] as string;
+            table.Fullname = table.Schema + "." + table.Name;
+        }
+
+        private static DataTable GetResultSchema(DbConnection connection, Table table)
+        {
+            return GetResultSchema(connection, string.Format("SELECT * FROM [{0}].[{1}]", table.Schema, table.Name));
+        }
+
+        /// <summary>
+        /// The result columns of a statement, read without running it; each named parameter of the
+        /// text is bound to NULL so that the statement can be prepared.
+        /// </summary>
+        private static DataTable GetResultSchema(DbConnection connection, string sql)
+        {
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                foreach (string name in SqlHelper.GetNamedParametersFromSql(sql))
+                {
+                    DbParameter parameter = command.CreateParameter();
+                    parameter.ParameterName = name;
+                    parameter.Value = DBNull.Value;
+                    command.Parameters.Add(parameter);
+                }
+                using (DbDataReader reader = command.ExecuteReader(CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo))
+                {
+                    // Key information brings hidden key columns that the statement does not return.
+                    DataTable schema = reader.GetSchemaTable();
+                    foreach (DataRow row in schema.Select("IsHidden = true")) schema.Rows.Remove(row);
+                    return schema;
+                }
+            }
+        }
+
+        private static void ReadColumn(Column column, DataRow row)
+        {
+            column.Name = (string)row["ColumnName"];
+            column.DbDataType = ReadDataType(row);
+            column.IsNullable = true.Equals(row["AllowDBNull"]);
+            column.IsReadOnly = true.Equals(row["IsReadOnly"]);
+            column.IsIdentity = true.Equals(row["IsAutoIncrement"]);
+            column.IsPrimaryKey = true.Equals(row["IsKey"]);
+            column.IsUnique = true.Equals(row["IsUnique"]);
+        }
+
+        /// <summary>
+        /// The ProviderType column of a result schema carries the System.Data.DbType code, which
+        /// DatabaseType mirrors.
+        /// </summary>
+        private static DbDataType ReadDataType(DataRow row)
+        {
+            OleDbDbDataType type = new OleDbDbDataType();
+            type.Type = (Type)row["DataType"];
+            type.ProviderType = (DatabaseType)Convert.ToInt32(row["ProviderType"]);
+            type.Size = row["ColumnSize"] is DBNull ? 0 : Convert.ToInt32(row["ColumnSize"]);
+            type.Precision = row["NumericPrecision"] is DBNull ? (short)0 : Convert.ToInt16(row["NumericPrecision"]);
+            type.Scale = row["NumericScale"] is DBNull ? (short)0 : Convert.ToInt16(row["NumericScale"]);
+            return type;
         }
 
         protected override List<Procedure> GetProceduresFromDb(DbConnection connection)
@@ -87,12 +186,25 @@ namespace Garrinia.SchemaDiscovery.OleDb
 
         protected override List<Parameter> GetSqlResultSetFromDb(DbConnection connection, string sql)
         {
-            throw new Exception("The method or operation is not implemented.");
+            List<Parameter> retValue = new List<Parameter>();
+            foreach (DataRow row in GetResultSchema(connection, sql).Rows)
+            {
+                Parameter parameter = new DbObjects.OleDb.OleDbParameter();
+                parameter.Name = parameter.DBName = (string)row["ColumnName"];
+                parameter.DbDataType = ReadDataType(row);
+                parameter.Direction = ParameterDirection.ReturnValue;
+                retValue.Add(parameter);
+            }
+            return retValue;
         }
 
         protected override void RunSqlStatementToDb(DbConnection connection, string sql)
         {
-            throw new Exception("The method or operation is not implemented.");
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
         }
 
     }
