@@ -6,6 +6,7 @@ namespace Garrinia.Guidance.DataAccessInstaller {
     /// The installer class for the package.
     /// </summary>
     [ToolboxItem(false)]
+    [RunInstaller(true)]
     public class InstallerClass : ManifestInstaller {
         /// <summary>
         /// Public parameterless constructor lets installer tooling create this class;

@@ -11,6 +11,7 @@ using Microsoft.Practices.RecipeFramework.Extensions.CommonHelpers;
 using Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel;
 using Garrinia.Guidance.DataAccess.CustomWizardPages.UI;
 using Garrinia.SchemaDiscovery.DbObjects;
+using View = Garrinia.SchemaDiscovery.DbObjects.View;
 
 namespace Garrinia.Guidance.DataAccess.CustomWizardPages
 {

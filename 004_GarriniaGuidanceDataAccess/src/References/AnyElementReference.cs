@@ -8,7 +8,6 @@ using System.Runtime.Serialization;
 using Microsoft.Practices.Common;
 using Microsoft.Practices.RecipeFramework;
 using Microsoft.Practices.RecipeFramework.Services;
-using Microsoft.Practices.RecipeFramework.VisualStudio;
 using System.Windows.Forms;
 using EnvDTE;
 using Microsoft.Practices.RecipeFramework.Extensions.CommonHelpers;

@@ -8,7 +8,6 @@ using System;
 
 using Microsoft.Practices.RecipeFramework.Extensions.Converters;
 using System.ComponentModel;
-using Microsoft.Practices.RecipeFramework.LanguageModel;
 
 namespace Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel
 {

@@ -9,6 +9,8 @@ using Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.Mappings;
 using Garrinia.SchemaDiscovery.CommonHelpers;
 using Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.Mappings.Helpers;
 using Garrinia.Guidance.DataAccess.CustomWizardPages.UI;
+using View = Garrinia.SchemaDiscovery.DbObjects.View;
+using Enums = Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.Mappings.Enums;
 
 namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
 {
