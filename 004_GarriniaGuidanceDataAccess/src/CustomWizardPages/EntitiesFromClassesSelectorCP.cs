@@ -71,7 +71,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
             // The list box receives the objects returned by ClonerHelper.CloneEntities, not the
             // ones read from the dictionary, so these are what later get saved.
             List<Entity> cloneEntities = ClonerHelper.CloneEntities(entities);
-            this.lstEntities.DisplayMember = "Entity.Name";
+            this.lstEntities.DisplayMember = "Name";
             // OnActivated runs this on every visit, so the list is cleared first to avoid adding
             // the entities twice.
             this.lstEntities.Items.Clear();

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel.Design;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
@@ -98,11 +99,10 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
         private void LoadEntityTreeView()
         {
             // An existing tree keeps the user's renames; syncing only adds and removes entries to
-            // match the current selection.
+            // match the current selection of tables and views together.
             if (trvEntities.Nodes.Count > 0)
             {
-                SyncEntities(_tables);
-                SyncEntities(_views);
+                SyncEntities(_tables.Concat<Table>(_views).ToList());
             }
             else
             {
@@ -196,9 +196,8 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
 
         private void SyncEntities<T>(List<T> list) where T : Table
         {
-            // Nodes are removed from the collection being iterated here, which can make the loop
-            // skip the node after each removal.
-            foreach (EntityNode entityNode in trvEntities.Nodes[0].Nodes)
+            // Nodes are removed while walking, so the walk goes over a copy of the collection.
+            foreach (EntityNode entityNode in new ArrayList(trvEntities.Nodes[0].Nodes))
             {
                 Entity entity = (Entity)entityNode.Tag;
                 Table tableTemp = list.Find(delegate(T table)
@@ -207,12 +206,10 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
                     StringComparison.InvariantCultureIgnoreCase) == 0;
                 });
 
-                // An entity whose object is no longer in this list is removed; since tables and
-                // views are synced in separate calls, each call judges every entity against only
-                // one list.
+                // An entity whose object is no longer in the list of tables and views is removed.
                 if (tableTemp != null)
                 {
-                    foreach (PropertyNode propertyNode in entityNode.Nodes)
+                    foreach (PropertyNode propertyNode in new ArrayList(entityNode.Nodes))
                     {
                         Property property = (Property)propertyNode.Tag;
                         Column columnTemp = tableTemp.Columns.Find(delegate(Column column)
@@ -252,9 +249,8 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
                 else
                     entityNode.Remove();
             }
-            // This walks _tables whatever list was passed, so new views are never added here, and
-            // new tables are checked on both calls.
-            foreach (Table table in _tables)
+            // Objects of the list that have no entity yet are added.
+            foreach (T table in list)
             {
                 bool found = false;
                 foreach (EntityNode entityNode in trvEntities.Nodes[0].Nodes)

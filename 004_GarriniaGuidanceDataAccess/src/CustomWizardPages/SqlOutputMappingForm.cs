@@ -93,7 +93,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
         private void SetControls()
         {
             cboTableView.DisplayMember = "Fullname";
-            lstOutputColumns.DisplayMember = "Parameter.DBName";
+            lstOutputColumns.DisplayMember = "DBName";
             txtEntity.Text = _entity.Name;
             txtMappingName.Text = string.Empty;
             // The name and table are fixed in Edit because the saved mapping is looked up by them.
@@ -448,8 +448,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
             if (lvwSqlStatements.SelectedItems.Count > 0)
             {
                 var statement = (SqlStatement)lvwSqlStatements.SelectedItems[0].Tag;
-                // Both branches set the same states, so IsReadOnly has no effect on the buttons
-                // here.
+                // Only a statement that is not read-only, one the user added, can be deleted.
                 if (statement.IsReadOnly)
                 {
                     btnAddSql.Enabled = true;
@@ -460,7 +459,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
                 {
                     btnAddSql.Enabled = true;
                     btnEditSql.Enabled = true;
-                    btnDeleteSql.Enabled = false;
+                    btnDeleteSql.Enabled = true;
                 }
             }
             else
