@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using EnvDTE;
 using GuidanceHostExample;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Backend.Tests
 {
     /// <summary>Records the package's messages instead of showing them, and gives a set answer.</summary>

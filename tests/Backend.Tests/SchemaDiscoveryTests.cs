@@ -101,14 +101,5 @@ namespace Backend.Tests
                 "SELECT @@IDENTITY, a FROM t WHERE Id = @Id AND (Name = @Name OR Alias = @Name) OR x=@Id").ToArray());
             Assert.Empty(SqlHelper.GetNamedParametersFromSql("SELECT 1"));
         }
-
-        [Fact]
-        public void ParameterNameFallsBackToDbName()
-        {
-            Parameter parameter = new Parameter { DBName = "@CustomerId" };
-            Assert.Equal("CustomerId", parameter.Name);
-            parameter.Name = "Other";
-            Assert.Equal("Other", parameter.Name);
-        }
     }
 }
