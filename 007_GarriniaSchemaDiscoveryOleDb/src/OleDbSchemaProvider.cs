@@ -56,18 +56,7 @@ namespace Garrinia.SchemaDiscovery.OleDb
             foreach (DataRow row in schema.Rows)
             {
                 OleDbTable table = new OleDbTable();
-                ReadName(table, row);
-                foreach (DataRow columnRow in GetResultSchema(conn, table).Rows)
-                {
-                    OleDbColumn column = new OleDbColumn(table);
-                    ReadColumn(column, columnRow);
-                    foreach (DataRow fk in foreignKeys.Rows)
-                    {
-                        if (table.Name.Equals(fk["FK_TABLE_NAME"]) && column.Name.Equals(fk["FK_COLUMN_NAME"]))
-                            column.IsForeignKey = true;
-                    }
-                    table.Columns.Add(column);
-                }
+                ReadObject(conn, table, row, () => new OleDbColumn(table), foreignKeys);
                 retValue.Add(table);
             }
             return retValue;
@@ -84,28 +73,37 @@ namespace Garrinia.SchemaDiscovery.OleDb
             foreach (DataRow row in conn.GetSchema("Views", null).Rows)
             {
                 OleDbView view = new OleDbView();
-                ReadName(view, row);
-                foreach (DataRow columnRow in GetResultSchema(conn, view).Rows)
-                {
-                    OleDbColumn column = new OleDbColumn(view);
-                    ReadColumn(column, columnRow);
-                    view.Columns.Add(column);
-                }
+                ReadObject(conn, view, row, () => new OleDbColumn(view), null);
                 retValue.Add(view);
             }
             return retValue;
         }
 
-        private static void ReadName(Table table, DataRow row)
+        /// <summary>
+        /// Names a table or view after its schema row and adds its columns, read from the result
+        /// schema of a SELECT of it; a column is a foreign key when foreignKeys names it.
+        /// </summary>
+        private static void ReadObject(DbConnection connection, Table table, DataRow row,
+            Func<OleDbColumn> newColumn, DataTable foreignKeys)
         {
             table.Name = (string)row["TABLE_NAME"];
             table.Schema = row["TABLE_SCHEMA"] as string;
             table.Fullname = table.Schema + "." + table.Name;
-        }
-
-        private static DataTable GetResultSchema(DbConnection connection, Table table)
-        {
-            return GetResultSchema(connection, string.Format("SELECT * FROM [{0}].[{1}]", table.Schema, table.Name));
+            string sql = string.Format("SELECT * FROM [{0}].[{1}]", table.Schema, table.Name);
+            foreach (DataRow columnRow in GetResultSchema(connection, sql).Rows)
+            {
+                OleDbColumn column = newColumn();
+                ReadColumn(column, columnRow);
+                if (foreignKeys != null)
+                {
+                    foreach (DataRow fk in foreignKeys.Rows)
+                    {
+                        if (table.Name.Equals(fk["FK_TABLE_NAME"]) && column.Name.Equals(fk["FK_COLUMN_NAME"]))
+                            column.IsForeignKey = true;
+                    }
+                }
+                table.Columns.Add(column);
+            }
         }
 
         /// <summary>
