@@ -36,11 +36,6 @@ namespace Aga.Controls.Tree
             get { return _root.Nodes; }
         }
 
-        internal Node Root
-        {
-            get { return _root; }
-        }
-
         public TreePath GetPath(Node node)
         {
             Collection<object> path = new Collection<object>();
