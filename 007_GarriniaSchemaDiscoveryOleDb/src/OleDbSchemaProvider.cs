@@ -62,18 +62,17 @@ namespace Garrinia.SchemaDiscovery.OleDb
             return retValue;
         }
 
+        /// <summary>
+        /// Like the result-set and statement methods, this relies on the base class having checked
+        /// the connection with ValidateConnection.
+        /// </summary>
         protected override List<View> GetViewsFromDb(DbConnection connection)
         {
-            OleDbConnection conn = connection as OleDbConnection;
-            if (conn == null)
-                throw new ArgumentException("Connection object is null or not a valid OleDbConnection object",
-                                            "connection");
-
             List<View> retValue = new List<View>();
-            foreach (DataRow row in conn.GetSchema("Views", null).Rows)
+            foreach (DataRow row in connection.GetSchema("Views", null).Rows)
             {
                 OleDbView view = new OleDbView();
-                ReadObject(conn, view, row, () => new OleDbColumn(view), null);
+                ReadObject(connection, view, row, () => new OleDbColumn(view), null);
                 retValue.Add(view);
             }
             return retValue;
