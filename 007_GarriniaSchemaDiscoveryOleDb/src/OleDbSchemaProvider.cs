@@ -49,7 +49,7 @@ namespace Garrinia.SchemaDiscovery.OleDb
 
             // The OLE DB "Tables" restrictions are catalog, schema, table name and table type; the
             // nulls leave the first three open, and the type entry keeps only base tables.
-            string[] restrictions = new string[] { null, null, null, "BASE TABLE" };
+            string[] restrictions = new string[] { null, null, null, "TABLE" };
             DataTable schema = conn.GetSchema("Tables", restrictions);
             DataTable foreignKeys = conn.GetSchema("ForeignKeys", null);
 

@@ -88,19 +88,19 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// SQLite's own collections, with its table type "table" answered as "BASE TABLE", its
+        /// SQLite's own collections, with its table type "table" answered as OLE DB's "TABLE", its
         /// catalog ("main") as the schema, and foreign keys named FK_TABLE_NAME / FK_COLUMN_NAME.
         /// </summary>
         public override DataTable GetSchema(string collectionName, string[] restrictionValues)
         {
             string[] restrictions = restrictionValues == null ? new string[0] : (string[])restrictionValues.Clone();
-            if (restrictions.Length > 3 && restrictions[3] == "BASE TABLE") restrictions[3] = "table";
+            if (restrictions.Length > 3 && restrictions[3] == "TABLE") restrictions[3] = "table";
             DataTable schema = _inner.GetSchema(collectionName, restrictions);
             foreach (DataColumn column in schema.Columns) column.ReadOnly = false;
             foreach (DataRow row in schema.Rows)
             {
                 if (schema.Columns.Contains("TABLE_TYPE") && "table".Equals(row["TABLE_TYPE"]))
-                    row["TABLE_TYPE"] = "BASE TABLE";
+                    row["TABLE_TYPE"] = "TABLE";
                 if (schema.Columns.Contains("TABLE_SCHEMA") && row["TABLE_SCHEMA"] is DBNull)
                     row["TABLE_SCHEMA"] = row["TABLE_CATALOG"];
             }
