@@ -229,15 +229,19 @@ namespace Garrinia.SchemaDiscovery.UI.Controls
                 _settings = value;
 
                 // BeginUpdate and EndUpdate bracket the rebuild so the tree redraws once. If
-                // discovery throws, neither EndUpdate nor the cursor reset is reached.
+                // discovery throws, EndUpdate and the cursor reset still run.
                 tvw.BeginUpdate();
                 Cursor.Current = Cursors.WaitCursor;
-                
-                ClearTree();
-                DisplayTree();
-
-                Cursor.Current = Cursors.Default;
-                tvw.EndUpdate();
+                try
+                {
+                    ClearTree();
+                    DisplayTree();
+                }
+                finally
+                {
+                    Cursor.Current = Cursors.Default;
+                    tvw.EndUpdate();
+                }
             }
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Reflection;
 using System.Windows.Forms;
 using Aga.Controls.Tree;
@@ -47,7 +49,10 @@ namespace Backend.Tests
         [Fact]
         public void TickedTablesColumnsAndViewsAreSelected()
         {
-            ObjectTree tree = new ObjectTree { Settings = SchemaDiscoveryTests.SampleDatabase() };
+            ObjectTree tree = new ObjectTree();
+            Assert.ThrowsAny<Exception>(() => tree.Settings = new ConnectionStringSettings(
+                "Missing", "Data Source=/nonexistent/none.db", "System.Data.OleDb"));
+            tree.Settings = SchemaDiscoveryTests.SampleDatabase();
 
             Click(tree, 1, "sample", "Tables", "main.Customer");
             Click(tree, 2, "sample", "Tables", "main.Product", "Title");
