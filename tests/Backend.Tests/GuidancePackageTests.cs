@@ -54,7 +54,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void AddItemWritesOverwritesOnYesOpensAndUndoDeletes()
+        public void AddItemWritesOverwritesOnYesOpensAndUndoDeletesOnlyWhatItAdded()
         {
             GuidanceHost host = new GuidanceHost();
             ProjectItem folder = host.Project.ProjectItems.AddFolder("DataAccess", "");
@@ -68,6 +68,10 @@ namespace Backend.Tests
             Assert.Equal("first", File.ReadAllText(file).Trim());
             Assert.True(action.ProjectItem.IsOpen);
             Assert.Empty(host.UI.Messages);
+            action.Undo();
+            Assert.False(File.Exists(file));
+            Assert.Empty(folder.ProjectItems);
+            action.Execute();
 
             action.Content = "second";
             host.UI.Answer = DialogResult.No;
@@ -89,8 +93,8 @@ namespace Backend.Tests
             Assert.Single(folder.ProjectItems);
 
             action.Undo();
-            Assert.False(File.Exists(file));
-            Assert.Empty(folder.ProjectItems);
+            Assert.Equal("third", File.ReadAllText(file).Trim());
+            Assert.Single(folder.ProjectItems);
         }
 
         [Fact]

@@ -21,6 +21,7 @@ namespace Garrinia.Guidance.DataAccess.Actions.VisualStudio
         bool open = true;
         bool overwrite = true;
         bool showConfirmation = true;
+        bool added;
         string content;
         string targetFileName;
         ProjectItem inputProjectItem;
@@ -85,64 +86,70 @@ namespace Garrinia.Guidance.DataAccess.Actions.VisualStudio
             using (StreamWriter writer = new StreamWriter(tempFileName, false, Encoding.UTF8))
                 writer.WriteLine(content);
 
-            projectItem = DteHelperEx.FindItemByName(inputProjectItem.ProjectItems, targetFileName, false);
-            // The target path is taken as the project folder plus the item's Name, which presumes
-            // the input item is a folder directly under the project root.
-            string physicalFileName = Path.Combine(
-                Path.Combine(
-                    Path.GetDirectoryName(inputProjectItem.ContainingProject.FileName),
-                    inputProjectItem.Name),
-                targetFileName);
-
-            if (projectItem != null)
+            try
             {
-                if (overwrite)
+                projectItem = DteHelperEx.FindItemByName(inputProjectItem.ProjectItems, targetFileName, false);
+                added = projectItem == null;
+                // The target path is taken as the project folder plus the item's Name, which presumes
+                // the input item is a folder directly under the project root.
+                string physicalFileName = Path.Combine(
+                    Path.Combine(
+                        Path.GetDirectoryName(inputProjectItem.ContainingProject.FileName),
+                        inputProjectItem.Name),
+                    targetFileName);
+
+                if (projectItem != null)
                 {
-                    if (showConfirmation)
+                    if (overwrite)
                     {
-                        IUIService uIService = GetService<IUIService>();
-                        // If the user answers No, the file stays as it was, but it is still opened
-                        // below.
-                        if (uIService.ShowMessage(string.Format(CultureInfo.CurrentCulture, "The item {0} already exists. Do you want to overwrite it?", targetFileName), null, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                        if (showConfirmation)
+                        {
+                            IUIService uIService = GetService<IUIService>();
+                            // If the user answers No, the file stays as it was, but it is still opened
+                            // below.
+                            if (uIService.ShowMessage(string.Format(CultureInfo.CurrentCulture, "The item {0} already exists. Do you want to overwrite it?", targetFileName), null, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                            {
+                                File.Copy(tempFileName, physicalFileName, true);
+                            }
+                        }
+                        else
                         {
                             File.Copy(tempFileName, physicalFileName, true);
                         }
                     }
-                    else
-                    {
-                        File.Copy(tempFileName, physicalFileName, true);
-                    }
                 }
-            }
-            else
-            {
-                // A file on disk that is not part of the project is deleted first, so
-                // AddFromTemplate does not collide with it.
-                if (File.Exists(physicalFileName))
+                else
                 {
-                    File.Delete(physicalFileName);
+                    // A file on disk that is not part of the project is deleted first, so
+                    // AddFromTemplate does not collide with it.
+                    if (File.Exists(physicalFileName))
+                    {
+                        File.Delete(physicalFileName);
+                    }
+
+                    projectItem = inputProjectItem.ProjectItems.AddFromTemplate(tempFileName, targetFileName);
                 }
 
-                projectItem = inputProjectItem.ProjectItems.AddFromTemplate(tempFileName, targetFileName);
+                // Open runs whether or not the existing file was overwritten.
+                if (open)
+                {
+                    Window window = projectItem.Open(Constants.vsViewKindPrimary);
+                    window.Visible = true;
+                    window.Activate();
+                }
             }
-
-            // Open runs whether or not the existing file was overwritten.
-            if (open)
+            finally
             {
-                Window window = projectItem.Open(Constants.vsViewKindPrimary);
-                window.Visible = true;
-                window.Activate();
+                File.Delete(tempFileName);
             }
-
-            File.Delete(tempFileName);
         }
 
         /// <summary>
-        /// Undo deletes the item even when it existed before Execute and was only overwritten.
+        /// Undo deletes the item only when Execute added it; an item that existed before stays.
         /// </summary>
         public override void Undo()
         {
-            if (projectItem != null)
+            if (projectItem != null && added)
             {
                 projectItem.Delete();
             }
