@@ -109,7 +109,9 @@ namespace GuidanceHostExample
                 CodeTypeRef typeRef = new CodeTypeRef
                 {
                     AsFullName = type.EndsWith("[]") ? string.Empty : type,
-                    CodeType = new CodeType { Name = type.EndsWith("?") ? "Nullable" : type.Substring(7), FullName = type },
+                    CodeType = type.EndsWith("?")
+                        ? new CodeType { Name = "Nullable", FullName = "System.Nullable<" + type.TrimEnd('?') + ">" }
+                        : new CodeType { Name = type.Substring(7), FullName = type },
                     ElementType = type.EndsWith("[]") ? new CodeTypeRef { AsFullName = type.Replace("[]", "") } : null
                 };
                 codeClass.Children.Add(new CodeProperty { Name = nameAndType[0], Type = typeRef });

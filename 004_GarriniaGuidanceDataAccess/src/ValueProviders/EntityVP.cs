@@ -156,13 +156,14 @@ namespace Garrinia.Guidance.DataAccess.ValueProviders
 
                 if (!string.IsNullOrEmpty(codeProperty.Type.AsFullName))
                 {
-                    // For nullable value types the element type is looked up and the property
-                    // flagged as nullable.
+                    // For nullable value types the type argument of "System.Nullable<T>" (or
+                    // "T?") is looked up and the property flagged as nullable.
                     if (codeProperty.Type.CodeType.Name == "Nullable")
                     {
                         // Type.GetType resolves only names found in mscorlib or the calling
                         // assembly, so project-defined types leave Type null.
-                        property.Type = Type.GetType(codeProperty.Type.CodeType.FullName.Replace("?", ""));
+                        property.Type = Type.GetType(codeProperty.Type.CodeType.FullName.Replace("?", "")
+                            .Replace("System.Nullable<", "").TrimEnd('>'));
                         property.IsNullable = true;
                     }
                     else
