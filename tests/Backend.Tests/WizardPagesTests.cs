@@ -126,9 +126,11 @@ namespace Backend.Tests
             Assert.Equal("Name", customer.Properties[1].Name);
             Assert.StartsWith("Error: ", Assert.Single(host.UI.Messages));
 
+            objects[0].Columns.RemoveRange(2, 2);
             Select(host, objects, "Customer", "CustomerOrders");
             page.OnActivated();
             Assert.Equal("Client_Entity,mainCustomerOrders", Names(host));
+            Assert.Equal(new[] { "Id", "Name", "Balance" }, customer.Properties.ConvertAll(p => p.Name));
             Select(host, objects, "Customer", "OrderLine", "CustomerOrders");
             page.OnActivated();
             Assert.Equal("Client_Entity,mainCustomerOrders,mainOrderLine", Names(host));

@@ -274,11 +274,9 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
 
         private Property CreateProperty(Column column)
         {
-            // Unlike CreateEntity, the raw column name is used as the property name without being
-            // made a valid identifier.
             return new Property()
             {
-                Name = column.Name,
+                Name = CodeDomHelper.GetValidIdentifier(column.Name),
                 ColumnName = column.Name,
                 Type = column.DbDataType.Type,
                 IsNullable = column.IsNullable,

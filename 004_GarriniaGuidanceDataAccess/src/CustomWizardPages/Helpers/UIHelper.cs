@@ -83,7 +83,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                     sqlStatement.MethodName = string.Format("Get{0}", table.Name);
                     sqlStatement.IsReadOnly = true;
                     sqlStatement.OperationType = Enums.OperationType.GetOne;
-                    sqlStatement.Description = string.Format("[{0}] by {1}]", table.Fullname, colNameString);
+                    sqlStatement.Description = string.Format("[{0}] by {1}", table.Fullname, colNameString);
                     methodNames.Add(sqlStatement);
                 }
 
@@ -130,7 +130,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                         sqlStatement.MethodName = string.Format("Get{0}s{1}", table.Name, "");
                         sqlStatement.IsReadOnly = true;
                         sqlStatement.OperationType = Enums.OperationType.GetMany;
-                        sqlStatement.Description = string.Format("[{0}] by {1}]", table.Fullname, colNameString);
+                        sqlStatement.Description = string.Format("[{0}] by {1}", table.Fullname, colNameString);
                         methodNames.Add(sqlStatement);
                     }
 
@@ -181,7 +181,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                         sqlStatement.MethodName = string.Format("Get{0}s{1}", table.Name, "");
                         sqlStatement.IsReadOnly = true;
                         sqlStatement.OperationType = Enums.OperationType.GetMany;
-                        sqlStatement.Description = string.Format("[{0}] by {1}]", table.Fullname, colNameString);
+                        sqlStatement.Description = string.Format("[{0}] by {1}", table.Fullname, colNameString);
                         methodNames.Add(sqlStatement);
                     }
                 }
