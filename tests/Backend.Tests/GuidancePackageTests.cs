@@ -209,8 +209,8 @@ namespace Backend.Tests
             Assert.Null(NamingHelper.GetFieldName(null));
             Assert.Equal("orderID", NamingHelper.GetVariableName("OrderID"));
             Assert.Equal("FirstName", NamingHelper.GetPropertyName("firstName"));
-            Assert.Equal("Name", NamingHelper.GetDbVariableName("@Name"));
-            Assert.Equal("FirstName", NamingHelper.GetDbVariableName("[First Name]"));
+            Assert.Equal("name", NamingHelper.GetDbVariableName("@Name"));
+            Assert.Equal("firstName", NamingHelper.GetDbVariableName("[First Name]"));
             Assert.Equal("Firstname", NamingHelper.GetMapBetweenPropertyAndDbVariable("_first_name"));
             Assert.Equal("GetAll", NamingHelper.GetOperationName("Get All"));
             Assert.Throws<ArgumentException>(() => NamingHelper.GetVariableName("Class", true));

@@ -71,10 +71,10 @@ namespace Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.NamingConventi
 
             if (!string.IsNullOrEmpty(dbObject))
             {
-                name = GetVariableName(dbObject);
-                // Camel-casing runs before stripping, so a leading "@" or "[" is the character
-                // lowered and the next letter keeps its case, e.g. "@Name" becomes "Name".
-                name = ReplaceDbIllegalCharacters(name);
+                // Stripping runs before camel-casing, so the first letter is lowered, e.g. "@Name"
+                // becomes "name".
+                name = ReplaceDbIllegalCharacters(dbObject);
+                name = GetVariableName(name);
             }
 
             return name;
@@ -201,7 +201,7 @@ namespace Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.NamingConventi
                 {
                     if (column.IsPrimaryKey)
                     {
-                        name += string.Format(CultureInfo.CurrentCulture, "By{0}And", column.Name);
+                        name += string.Format(CultureInfo.CurrentCulture, "By{0}And", column.Name.Replace(" ", string.Empty));
                     }
                 }
 
@@ -235,7 +235,7 @@ namespace Garrinia.Guidance.DataAccess.CodeGeneration.ObjectModel.NamingConventi
                 {
                     if (column.IsForeignKey)
                     {
-                        name += string.Format(CultureInfo.CurrentCulture, "By{0}And", column.Name);
+                        name += string.Format(CultureInfo.CurrentCulture, "By{0}And", column.Name.Replace(" ", string.Empty));
                     }
                 }
 
