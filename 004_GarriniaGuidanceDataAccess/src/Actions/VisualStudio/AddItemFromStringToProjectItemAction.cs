@@ -90,8 +90,8 @@ namespace Garrinia.Guidance.DataAccess.Actions.VisualStudio
             {
                 projectItem = DteHelperEx.FindItemByName(inputProjectItem.ProjectItems, targetFileName, false);
                 added = projectItem == null;
-                // The target path is taken as the project folder plus the item's Name, which presumes
-                // the input item is a folder directly under the project root.
+                // The target path is taken as the project folder plus the item's Name, which
+                // presumes the input item is a folder directly under the project root.
                 string physicalFileName = Path.Combine(
                     Path.Combine(
                         Path.GetDirectoryName(inputProjectItem.ContainingProject.FileName),
@@ -105,8 +105,8 @@ namespace Garrinia.Guidance.DataAccess.Actions.VisualStudio
                         if (showConfirmation)
                         {
                             IUIService uIService = GetService<IUIService>();
-                            // If the user answers No, the file stays as it was, but it is still opened
-                            // below.
+                            // If the user answers No, the file stays as it was, but it is still
+                            // opened below.
                             if (uIService.ShowMessage(string.Format(CultureInfo.CurrentCulture, "The item {0} already exists. Do you want to overwrite it?", targetFileName), null, MessageBoxButtons.YesNo) == DialogResult.Yes)
                             {
                                 File.Copy(tempFileName, physicalFileName, true);
