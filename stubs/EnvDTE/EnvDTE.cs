@@ -190,8 +190,8 @@ namespace EnvDTE
 
     /// <summary>
     /// A property's type as Visual Studio reports it: AsFullName ("System.Int32"), the CodeType
-    /// ("Nullable" with full name "System.Nullable&lt;System.Int32&gt;" for int?), and the ElementType of
-    /// an array.
+    /// ("Nullable" with full name "System.Nullable&lt;System.Int32&gt;" for int?), and the
+    /// ElementType of an array.
     /// </summary>
     public class CodeTypeRef
     {
