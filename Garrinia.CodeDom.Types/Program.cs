@@ -17,45 +17,45 @@ namespace Garrinia.CodeDom.Types
         static void Main(string[] args)
         {
 
-            CodeTypeDeclaration codc= new CodeTypeDeclaration("Person");
+            CodeTypeDeclaration personClass= new CodeTypeDeclaration("Person");
 
             //add lid
 
-            CodeMemberField externalID = new CodeMemberField();
-            externalID.Type = new CodeTypeReference(typeof(string));
-            externalID.Name = "_name";
-            externalID.InitExpression = new CodePrimitiveExpression("John Doe");
-            codc.Members.Add(externalID);
+            CodeMemberField nameField = new CodeMemberField();
+            nameField.Type = new CodeTypeReference(typeof(string));
+            nameField.Name = "_name";
+            nameField.InitExpression = new CodePrimitiveExpression("John Doe");
+            personClass.Members.Add(nameField);
 
 
             //add property getter setters
             CodeMemberProperty code_property_name = new CodeMemberProperty();
             code_property_name.Name = "Name";
-            // The getter and setter both reach the field through externalID.Name, so renaming the
+            // The getter and setter both reach the field through nameField.Name, so renaming the
             // field keeps the generated property in step.
             code_property_name.GetStatements.Add(
                 new CodeMethodReturnStatement(
                   new CodeFieldReferenceExpression(
-                    new CodeThisReferenceExpression(), externalID.Name)));
+                    new CodeThisReferenceExpression(), nameField.Name)));
 
             // CodePropertySetValueReferenceExpression is emitted as the implicit "value" parameter
             // of the setter.
             code_property_name.SetStatements.Add(
               new CodeAssignStatement(
                 new CodeFieldReferenceExpression(
-                    new CodeThisReferenceExpression(), externalID.Name),
+                    new CodeThisReferenceExpression(), nameField.Name),
                     new CodePropertySetValueReferenceExpression()));
 
             code_property_name.Type = new CodeTypeReference(typeof(string));
-            codc.Members.Add(code_property_name);
+            personClass.Members.Add(code_property_name);
 
             //add sayhello method
 
-            CodeMemberMethod onsay_hello = new CodeMemberMethod();
-            onsay_hello.Name = "SayHello";
+            CodeMemberMethod sayHello = new CodeMemberMethod();
+            sayHello.Name = "SayHello";
             // The greeting reads the Name property rather than the field, so the output is "John
             // Doe says hello!" unless Name was set.
-            onsay_hello.Statements.Add(
+            sayHello.Statements.Add(
                 new CodeMethodInvokeExpression(
                     new CodeTypeReferenceExpression(
                         new CodeTypeReference(typeof(Console))), "WriteLine",
@@ -65,18 +65,18 @@ namespace Garrinia.CodeDom.Types
                                 code_property_name.Name),
                                  CodeBinaryOperatorType.Add,
                                   new CodePrimitiveExpression(" says hello!"))));
-            codc.Members.Add(onsay_hello);
+            personClass.Members.Add(sayHello);
         
             // namespace iets
             CodeNamespace namespace_code= new CodeNamespace("CodeDomPerson.Data");
             // The generated code writes Console without qualification, resting on this System
             // import.
             namespace_code.Imports.Add(new CodeNamespaceImport("System"));
-            namespace_code.Types.Add(codc);
+            namespace_code.Types.Add(personClass);
   
                 
             // hier de file aanmaken, onze onderdelen erin genereren 
-            CodeDomProvider code_domp = new CSharpCodeProvider();
+            CodeDomProvider provider = new CSharpCodeProvider();
             StreamWriter file =new StreamWriter("Person.cs");
            
             CodeGeneratorOptions options=new CodeGeneratorOptions();
@@ -84,7 +84,7 @@ namespace Garrinia.CodeDom.Types
              // default block style.
              options.BracingStyle = "C";
            
-            code_domp.GenerateCodeFromNamespace(namespace_code, file, options);
+            provider.GenerateCodeFromNamespace(namespace_code, file, options);
             
             // Close flushes the buffered text; if generation throws first, the file is left open
             // and may be empty.
