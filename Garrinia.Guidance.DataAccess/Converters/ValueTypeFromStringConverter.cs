@@ -106,8 +106,7 @@ namespace Garrinia.Guidance.DataAccess.Converters
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 		{
 			// A new collection is built on each call, over the same array held by this converter.
-			StandardValuesCollection col = new StandardValuesCollection(this.valueTypes);
-			return col;
+			return new StandardValuesCollection(this.valueTypes);
 		}
 
 		/// <summary>

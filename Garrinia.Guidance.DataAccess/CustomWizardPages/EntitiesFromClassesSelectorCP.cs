@@ -59,11 +59,11 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
             IDictionaryService ser = (IDictionaryService)GetService(typeof(IDictionaryService));            
             // Every element of this list must be an Entity, or the cast in the foreach below
             // throws.
-            ArrayList lstEntities = (ArrayList)ser.GetValue("ProjectEntities");
+            ArrayList projectEntities = (ArrayList)ser.GetValue("ProjectEntities");
             
             List<Entity> entities = new List<Entity>();
 
-            foreach (Entity ent in lstEntities)
+            foreach (Entity ent in projectEntities)
             {
                 entities.Add(ent);
             }
@@ -119,7 +119,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
             ArrayList entities = new ArrayList();
             foreach (Object obj in this.lstEntities.CheckedItems)
             {
-                entities.Add((Entity)obj);
+                entities.Add(obj);
             }
 
             return entities;

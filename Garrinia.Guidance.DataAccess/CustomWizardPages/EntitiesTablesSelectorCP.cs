@@ -6,11 +6,9 @@ using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Garrinia.SchemaDiscovery.DbObjects;
 
 using Microsoft.Practices.WizardFramework;
 using Garrinia.SchemaDiscovery.UI.Controls;
-using System.Collections.Generic;
 
 namespace Garrinia.Guidance.DataAccess.CustomWizardPages
 {
@@ -119,11 +117,8 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages
         private void SaveArgument()
         {
             IDictionaryService dict = (IDictionaryService)this.GetService(typeof(IDictionaryService));
-            List<Table> selectedTables = new List<Table>(this.tvwTableTree.SelectedTables);
-            List<Garrinia.SchemaDiscovery.DbObjects.View> selectedViews = new List<Garrinia.SchemaDiscovery.DbObjects.View>(this.tvwTableTree.SelectedViews);
-
-            this._tables = new ArrayList(selectedTables);
-            this._views = new ArrayList(selectedViews);
+            this._tables = new ArrayList(this.tvwTableTree.SelectedTables);
+            this._views = new ArrayList(this.tvwTableTree.SelectedViews);
 
             dict.SetValue("Tables", _tables);
             dict.SetValue("Views", _views);

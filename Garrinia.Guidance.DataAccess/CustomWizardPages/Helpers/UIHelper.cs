@@ -101,9 +101,8 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                     {
                         sets.AddRange(GetCombinations<Column>(fks, i, 0));
                     }
-                    foreach (Column[] colArr in sets)
+                    foreach (Column[] cols in sets)
                     {
-                        Column[] cols = colArr;
                         sqlStatement = new SqlStatement();
                         string colValues = null;
                         colNameString = null;
@@ -151,9 +150,8 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                     {
                         sets.AddRange(GetCombinations<Column>(primKeys, i, 0));
                     }
-                    foreach (Column[] colArr in sets)
+                    foreach (Column[] cols in sets)
                     {
-                        Column[] cols = colArr;
                         sqlStatement = new SqlStatement();
                         string colValues = null;
                         colNameString = null;
@@ -261,8 +259,7 @@ namespace Garrinia.Guidance.DataAccess.CustomWizardPages.Helpers
                 else whereClause += " AND";
                 whereClause += string.Format(" [{0}] = @{0}", col.Name);
             }
-            string statement = string.Format("UPDATE [{0}].[{1}] SET {2} WHERE {3}", tab.Schema, tab.Name, setClause, whereClause);
-            return statement;
+            return string.Format("UPDATE [{0}].[{1}] SET {2} WHERE {3}", tab.Schema, tab.Name, setClause, whereClause);
         }
 
         public static string GetDeleteStatement(Table tab)
